@@ -33,20 +33,20 @@ public static class OperatingScene
         gm.WinTimeText = Make("WinTimeText").AddComponent<Text>();
         gm.RecordText = Make("RecordText").AddComponent<Text>();
         gm.RewardMoneyText = Make("RewardMoneyText").AddComponent<Text>();
-        gm.panelWin = Make("panelWin", false);
-        gm.panelLose = Make("panelLose", false);
-        gm.panelPause = Make("panelPause", false);
+        gm.panelWin = Make("panelWin", active: false);
+        gm.panelLose = Make("panelLose", active: false);
+        gm.panelPause = Make("panelPause", active: false);
         gm.panelGame = Make("panelGame");
-        gm.WinStars = new[] { Make("star1", false), Make("star2", false), Make("star3", false) };
+        gm.WinStars = new[] { Make("star1", active: false), Make("star2", active: false), Make("star3", active: false) };
         GameObject camera = Make("camera", new Vector3(0, 0, -10), "MainCamera");
         gm.cam = camera.AddComponent<Camera>();
         DragRigidbodyBrainScene dragger = camera.AddComponent<DragRigidbodyBrainScene>();
         gm.SpawnPoints = Enumerable.Range(0, 6).Select(i => Make("spawnPoint" + i, new Vector3(i, -8, 0)).transform).ToArray();
-        GameObject clamp = Make("clamp", false);
+        GameObject clamp = Make("clamp", active: false);
         clamp.AddComponent<Rigidbody>();
         gm.ObjectsToSpawn = new[] { clamp };
         gm.BloodSplat = Make("BloodSplat");
-        gm.Animals = Enumerable.Range(1, 4).Select(i => Make("animal" + i, false)).ToArray();
+        gm.Animals = Enumerable.Range(1, 4).Select(i => Make("animal" + i, active: false)).ToArray();
         Make("ambient_hospital");
         Make("breath");
         Make("monster_near");
@@ -106,17 +106,11 @@ public static class OperatingScene
         healthPack.AddComponent<Collider>();
     }
 
-    static GameObject Make(string name, bool active = true)
-    {
-        GameObject g = new GameObject(name);
-        g.SetActive(active);
-        return g;
-    }
-
-    static GameObject Make(string name, Vector3 position, string tag = "Untagged")
+    static GameObject Make(string name, Vector3 position = default, string tag = "Untagged", bool active = true)
     {
         GameObject g = new GameObject(name) { tag = tag };
         g.transform.position = position;
+        g.SetActive(active);
         return g;
     }
 
