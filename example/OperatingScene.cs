@@ -121,7 +121,7 @@ public static class OperatingScene
         return r;
     }
 
-    /// <summary>Plays the level: start, five seconds of frames with a pickup and a hit, then the win key.</summary>
+    /// <summary>Plays the level: start, five seconds of frames with a pickup and a hit, then the win.</summary>
     public static void Main(string[] args)
     {
         Build(args.Length > 0 ? int.Parse(args[0]) : 1);
@@ -139,8 +139,7 @@ public static class OperatingScene
                 GameObject.Find("head").SendMessage("OnCollisionEnter", new Collision(GameObject.Find("scalpel")));
             Console.WriteLine(gm.gameTimeText.text + "  " + gm.bloodLevelText.text);
         }
-        Input.PressKey(KeyCode.Y);
-        Engine.Frame(0.1f);
+        gm.Win();
         Console.WriteLine("Win: " + gm.WinStars.Count(s => s.activeSelf) + " stars, reward " + gm.RewardMoneyText.text + ", money " + PlayerPrefs.GetInt("money") + ", " + gm.WinTimeText.text);
     }
 }

@@ -208,8 +208,10 @@ public class GameManager : MonoBehaviour
   void Update()
   {
     BloodTimer -= Time.deltaTime;
+#if UNITY_EDITOR
     if (Input.GetKeyDown(KeyCode.Y))
       Win();
+#endif
     if (gameIsPlay)
     {
       UpdateBlood();
@@ -235,8 +237,8 @@ public class GameManager : MonoBehaviour
     if(bloodT < 0)
     {
       bloodT = 1;
-      // Drain is applied once per second in a single step.
-      bloodLevel -= bloodLevelDelta;
+      // Drain is applied once per second in a single step, and blood never goes below 0.
+      bloodLevel = Mathf.Max(bloodLevel - bloodLevelDelta, 0);
       if (!gameIsFinish)
       {
         if(bloodLevel <= 0)

@@ -52,11 +52,11 @@ public class MaskConnection : MonoBehaviour {
                 // off.
                 if (Time.time % 2 >= 1)
                 {
-                    mr.material.color = Color.Lerp(Color.white, Color.green, Time.time % (int)Time.time);
+                    mr.material.color = Color.Lerp(Color.white, Color.green, Time.time % 1);
                 }
                 else
                 {
-                    mr.material.color = Color.Lerp(Color.green, Color.white, Time.time % (int)Time.time);
+                    mr.material.color = Color.Lerp(Color.green, Color.white, Time.time % 1);
                 }
                 // While on, the mask is frozen on this point so physics can't pull it off, and the
                 // eyes close.
@@ -69,11 +69,11 @@ public class MaskConnection : MonoBehaviour {
                 gm.MaskIsOn = false;
                 if (Time.time % 2 >= 1)
                 {
-                    mr.material.color = Color.Lerp(Color.white, Color.red, Time.time % (int)Time.time);
+                    mr.material.color = Color.Lerp(Color.white, Color.red, Time.time % 1);
                 }
                 else
                 {
-                    mr.material.color = Color.Lerp(Color.red, Color.white, Time.time % (int)Time.time);
+                    mr.material.color = Color.Lerp(Color.red, Color.white, Time.time % 1);
                 }
 
             }

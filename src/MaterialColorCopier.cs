@@ -17,7 +17,7 @@ public class MaterialColorCopier : MonoBehaviour
         {
             isMissionObject = true;
             referenceRenderer = Reference.GetComponent<Renderer>();
-            referenceRenderer.material.EnableKeyword("_EmissionColor");
+            GetComponent<Renderer>().material.EnableKeyword("_EMISSION");
         }
 
         MyRenderer = GetComponent<Renderer>();

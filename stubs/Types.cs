@@ -45,6 +45,7 @@ namespace UnityEngine
         public static float Sin(float f) => (float)Math.Sin(f);
         // Halves round to the even number, as the engine documents.
         public static int RoundToInt(float f) => (int)Math.Round(f);
+        public static float Max(float a, float b) => a > b ? a : b;
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
     }
 

@@ -69,12 +69,14 @@ public class GameManagerTests : SceneTest
     }
 
     [Fact]
-    public void WinKeyPaysAndStoresTheResultOnce()
+    public void WinPaysAndStoresTheResultOnce()
     {
         GameManager gm = Play(3);
         Run(2);
         Input.PressKey(KeyCode.Y);
         Engine.Frame(0.1f);
+        Assert.False(gm.panelWin.activeSelf);
+        gm.Win();
         Assert.True(gm.panelWin.activeSelf);
         Assert.False(gm.panelGame.activeSelf);
         Assert.All(gm.WinStars, star => Assert.True(star.activeSelf));
