@@ -245,8 +245,6 @@ public class GameManager : MonoBehaviour
         {
           gameIsFinish = false;
           Lose();
-          // Clamped after Lose so the display never shows negative blood.
-          bloodLevel = 0;
         }
       }
       bloodLevelText.text = (int)bloodLevel + "ml";

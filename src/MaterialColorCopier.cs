@@ -9,6 +9,7 @@ public class MaterialColorCopier : MonoBehaviour
   bool isMissionObject;
 	// Use this for initialization
 	void Start () {
+      MyRenderer = GetComponent<Renderer>();
       // Only copies when Reference is a correct, wrong or anaesthetic target of the current
       // mission; otherwise Update does nothing.
       if (MissionController.Instance.currentMission.CorrectOrgans.Contains(Reference) ||
@@ -17,10 +18,8 @@ public class MaterialColorCopier : MonoBehaviour
         {
             isMissionObject = true;
             referenceRenderer = Reference.GetComponent<Renderer>();
-            GetComponent<Renderer>().material.EnableKeyword("_EMISSION");
+            MyRenderer.material.EnableKeyword("_EMISSION");
         }
-
-        MyRenderer = GetComponent<Renderer>();
 	}
 	
 	// Update is called once per frame
