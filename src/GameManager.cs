@@ -156,14 +156,14 @@ public class GameManager : MonoBehaviour
       }
       // 200 means no bonus weapon. An id below 100 spawns a copy at point 5, and the key is reset
       // so it is used once.
-      int lalafa = PlayerPrefs.GetInt("randomweapon", 200);
-      if (lalafa <100)
+      int randomWeapon = PlayerPrefs.GetInt("randomweapon", 200);
+      if (randomWeapon <100)
         {
           
-          GameObject g = Instantiate(ObjectsToSpawn[lalafa], SpawnPoints[5].position, Quaternion.identity) as GameObject;
+          GameObject g = Instantiate(ObjectsToSpawn[randomWeapon], SpawnPoints[5].position, Quaternion.identity) as GameObject;
           g.SetActive(true);
           // The copy has no parent, so it takes the source's world scale to keep the same size.
-          g.transform.localScale = ObjectsToSpawn[lalafa].transform.lossyScale;
+          g.transform.localScale = ObjectsToSpawn[randomWeapon].transform.lossyScale;
           PlayerPrefs.SetInt("randomweapon", 200);
         } 
   }
