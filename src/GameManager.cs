@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
   {
     if(BloodTimer < 0)
     {
-      GameObject g = Instantiate(BloodSplat, pos, Quaternion.identity) as GameObject;
+      GameObject g = Instantiate(BloodSplat, pos, Quaternion.identity);
       Destroy(g, 5f);
       BloodTimer = 2;
     }
@@ -160,7 +160,7 @@ public class GameManager : MonoBehaviour
       if (randomWeapon <100)
         {
           
-          GameObject g = Instantiate(ObjectsToSpawn[randomWeapon], SpawnPoints[5].position, Quaternion.identity) as GameObject;
+          GameObject g = Instantiate(ObjectsToSpawn[randomWeapon], SpawnPoints[5].position, Quaternion.identity);
           g.SetActive(true);
           // The copy has no parent, so it takes the source's world scale to keep the same size.
           g.transform.localScale = ObjectsToSpawn[randomWeapon].transform.lossyScale;
@@ -316,7 +316,6 @@ IEnumerator GrayS()
   {
     GBNHZshow.Instance.ShowNow();
     curLvl = PlayerPrefs.GetInt("levelCurrent");
-    int pat = PlayerPrefs.GetInt("patient");
     if (star > PlayerPrefs.GetInt("lvlStar_id=" + curLvl))
     {
       PlayerPrefs.SetInt("lvlStar_id=" + curLvl,star);
